@@ -35,8 +35,8 @@ public class ThrusterButtonScript : MonoBehaviour {
 
     void OnMouseDown()
     {
-        // Strictly greater: exactly 10 money cannot buy a thruster.
-        if (DataRepo.money > thrusterPrice)
+        // Buying needs money at least the price.
+        if (DataRepo.money >= thrusterPrice)
         {
             GetComponent<AudioSource>().PlayOneShot(clip);
             DataRepo.money -= thrusterPrice;

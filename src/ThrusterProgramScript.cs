@@ -77,17 +77,14 @@ public class ThrusterProgramScript : MonoBehaviour {
 
     void OnMouseOver()
     {
-        // Scroll back lowers force by 10 only while fuel and force are each at least 10; fuel
-        // stays unchanged.
+        // Scroll back moves 10 force back into fuel while the thruster holds at least 10.
         if (Input.GetAxis("Mouse ScrollWheel") < 0) // back
         {
-            if (DataRepo.fuel >= 10)
+            if (force >= 10)
             {
-                if (force >= 10)
-                {
-                    force -= 10;
-                    Debug.Log("TESTI");
-                }
+                force -= 10;
+                DataRepo.fuel += 10;
+                Debug.Log("TESTI");
             }
         }
         else if (Input.GetAxis("Mouse ScrollWheel") > 0) // forward
@@ -182,8 +179,8 @@ public class ThrusterProgramScript : MonoBehaviour {
         {
 
             
-                // Fires only when the bound key is the first held key FetchKey finds.
-                if (FetchKey() == currentKey && force > 0)
+                // Fires while its own bound key is held, so thrusters on other keys fire too.
+                if (Input.GetKey(currentKey) && force > 0)
                 {
                     
                     Explode();

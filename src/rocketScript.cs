@@ -105,7 +105,7 @@ public class rocketScript : MonoBehaviour {
 
     void Boom()
     {
-        // joints and parts share indices, so joints must be at least as long as parts.
+        // joints and parts share indices; Space sizes joints to parts.
         for (int i = 0; i < parts.Length; i++)
         {
             Destroy(joints[i]);
@@ -172,9 +172,10 @@ public class rocketScript : MonoBehaviour {
         // Katsotaaam onko osia...
         if (Input.GetKeyDown(KeyCode.Space))
         {
-            // Parts are re-collected on every Space; joints and distances must be at least this
-            // long or the indexing below throws.
+            // Parts are re-collected on every Space, and joints and distances sized to them.
             parts = GameObject.FindGameObjectsWithTag("part");
+            joints = new FixedJoint2D[parts.Length];
+            distances = new float[parts.Length];
             if (parts.Length > 0)
             {
                 launched = true;
