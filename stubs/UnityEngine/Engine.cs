@@ -32,14 +32,20 @@ namespace UnityEngine
             scenes[scene]();
         }
 
-        // One frame: mouse messages to the pointer's object, Start, Update, due Invokes, OnGUI,
-        // then Destroy and LoadLevel.
+        // One frame: Start, mouse messages to the pointer's object, Update, due Invokes, OnGUI, then
+        // Destroy and LoadLevel. What is made during the frame starts in the next.
         public static void Frame(IEnumerable<KeyCode> keys, float scroll, GameObject pointer)
         {
             Input.last = Input.held;
             Input.held = new HashSet<KeyCode>(keys);
             Input.scroll = scroll;
             time += Time.deltaTime;
+            var behaviours = objects.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
+            foreach (var b in behaviours.Where(b => !b.started))
+            {
+                b.started = true;
+                Call(b, "Start");
+            }
             var collider = pointer ? pointer.GetComponent<Collider>() : null;
             if (collider && collider.enabled)
             {
@@ -48,12 +54,6 @@ namespace UnityEngine
                 {
                     Send(pointer, "OnMouseDown");
                 }
-            }
-            var behaviours = objects.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
-            foreach (var b in behaviours.Where(b => !b.started))
-            {
-                b.started = true;
-                Call(b, "Start");
             }
             foreach (var b in behaviours)
             {

@@ -71,7 +71,7 @@ namespace UnityEngine
             copy.transform.localScale = transform.localScale;
             foreach (var component in components.Skip(1))
             {
-                var c = (Component)component.Copy();
+                var c = component.Copy();
                 c.gameObject = copy;
                 copy.components.Add(c);
             }
@@ -89,7 +89,7 @@ namespace UnityEngine
         public GameObject gameObject;
         public Transform transform => gameObject.transform;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        internal object Copy() => MemberwiseClone();
+        internal Component Copy() => (Component)MemberwiseClone();
     }
 
     public class Behaviour : Component
