@@ -132,7 +132,7 @@ public static partial class Program
             var joints = g.components.OfType<FixedJoint2D>().ToList();
             if (joints.Count > 0)
             {
-                s.Append($" joints {joints.Count(j => j.enabled)} of {joints.Count} on");
+                s.Append($" joints {joints.Count(j => j.enabled)} of {joints.Count} enabled");
             }
             s.AppendLine();
         }
