@@ -53,8 +53,8 @@ public class ThrusterProgramScript : MonoBehaviour {
         text.text = currentKey.ToString() + "\n" + force.ToString("f0");
     }
     /// <summary>
-    /// Scans KeyCode values from 0 up to the count of enum names and returns the first one held, or
-    /// None.
+    /// Scans KeyCode values from 0 up to the count of enum names and returns the first one held that
+    /// is not a mouse button, or None.
     /// </summary>
     KeyCode FetchKey()
     {
@@ -63,7 +63,7 @@ public class ThrusterProgramScript : MonoBehaviour {
         int valuesLength = System.Enum.GetNames(typeof(KeyCode)).Length;
         for (int i = 0; i < valuesLength; i++)
         {
-            if (Input.GetKey((KeyCode)i))
+            if (Input.GetKey((KeyCode)i) && !((KeyCode)i).ToString().StartsWith("Mouse"))
             {
                 return (KeyCode)i;
             }

@@ -111,7 +111,7 @@ public class GameTests
         Program.Play("over:Thruster(Clone) scroll:-1");
         Assert.Equal((10, 0f), (DataRepo.fuel, thruster.force));
         Program.Play("rclick:Thruster(Clone)");
-        Assert.Equal(45f, thruster.transform.eulerAngles.z);
+        Assert.Equal((45f, "LeftArrow\n0"), (thruster.transform.eulerAngles.z, Text("text")));
         Program.Play("over:Thruster(Clone) A");
         Assert.Equal("A\n0", Text("text"));
     }

@@ -120,11 +120,11 @@ namespace UnityEngine
         }
     }
 
-    // The engine's order; FetchKey scans up to the count of names, so it never finds a mouse button.
+    // The engine's order: keys, then mouse buttons, all within the count of names that FetchKey scans.
     public enum KeyCode
     {
         None, Space, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift, Mouse0 = 100, Mouse1
+        UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift, Mouse0, Mouse1
     }
 
     public static class Input
