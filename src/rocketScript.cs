@@ -170,9 +170,9 @@ public class rocketScript : MonoBehaviour {
         // Zoom follows height: 150 gives size 150/30 + 5 = 10, and 0 gives 5.
         mainCam.orthographicSize = (distanceToGround/30) + 5;
         // Katsotaaam onko osia...
-        if (Input.GetKeyDown(KeyCode.Space))
+        if (Input.GetKeyDown(KeyCode.Space) && !launched)
         {
-            // Parts are re-collected on every Space, and joints and distances sized to them.
+            // Parts are collected on the Space that launches, and joints and distances sized to them.
             parts = GameObject.FindGameObjectsWithTag("part");
             joints = new FixedJoint2D[parts.Length];
             distances = new float[parts.Length];

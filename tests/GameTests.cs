@@ -129,6 +129,8 @@ public class GameTests
         Program.Play($"over:{second} scroll:1");
         Program.Play($"over:{second} D");
         Program.Play("Space");
+        Program.Play("");
+        Program.Play("Space");
         var rocket = Get("Rocket");
         Assert.Equal(RigidbodyType2D.Dynamic, rocket.GetComponent<Rigidbody2D>().bodyType);
         Assert.All(thrusters, t => Assert.Equal(RigidbodyType2D.Dynamic, t.GetComponent<Rigidbody2D>().bodyType));
