@@ -131,7 +131,7 @@ public class rocketScript : MonoBehaviour {
     void Update()
     {
         // Jos kuoli niin resetti
-        if (Input.GetKeyDown(KeyCode.Mouse0) && !bearAlive )
+        if (Input.GetKeyDown(KeyCode.Mouse0) && !bearAlive && !IsInvoking("Reset"))
         {
             // A click after a death plants a flag at the wreck before the reset.
             Instantiate(flag, transform.position, transform.rotation);

@@ -102,6 +102,7 @@ namespace UnityEngine
         internal bool started;
 
         public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Engine.time + time));
+        public bool IsInvoking(string methodName) => Engine.invokes.Any(v => v.behaviour == this && v.method == methodName);
         public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(v => v.behaviour == this && v.method == methodName);
     }
 
