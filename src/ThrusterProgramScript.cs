@@ -212,8 +212,8 @@ public class ThrusterProgramScript : MonoBehaviour {
             }
         }
 
-        // A click after a death freezes the thruster and puts it back in its launch pose.
-        if (Input.GetKey(KeyCode.Mouse0) && !rocketScript.bearAlive)
+        // A click after a death freezes a launched thruster and puts it back in its launch pose.
+        if (Input.GetKey(KeyCode.Mouse0) && !rocketScript.bearAlive && launched)
         {
             GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
             transform.position = startPos;

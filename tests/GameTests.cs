@@ -184,6 +184,10 @@ public class GameTests
         Program.Play("Mouse0");
         Assert.Equal(5f, Get("flag(Clone)").transform.position.x);
         Assert.True(Get<BoxCollider>("ThrusterButton").enabled);
+        Program.Play("");
+        Program.Play("click:ThrusterButton");
+        Program.Play("Mouse0");
+        Assert.Equal(-2f, Get("Thruster(Clone)").transform.position.x);
         Program.Play("for:2.1");
         Assert.Equal((0f, 52f, RigidbodyType2D.Static, 0f), (rocket.transform.position.x, rocket.transform.position.y, rocket.GetComponent<Rigidbody2D>().bodyType, rocket.GetComponent<TrailRenderer>().time));
         Assert.Equal((true, true, false), (rocket.GetComponent<Renderer>().enabled, Get<Renderer>("infoText").enabled, Get<Renderer>("infoText3").enabled));
