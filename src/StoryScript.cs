@@ -52,7 +52,7 @@ public class StoryScript : MonoBehaviour {
     /// </summary>
     void NextChar()
     {
-        if (currentStory.Length < wholeStory.Length)
+        if (i < wholeStory.Length)
         {
             audioSource.clip = voices[Random.Range(0, voices.Length)];
             audioSource.pitch = Random.RandomRange(0.5f, 2f);
