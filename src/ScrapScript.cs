@@ -38,6 +38,8 @@ public class ScrapScript : MonoBehaviour {
         if (!planet)
         {
             Destroy(this.gameObject);
+            // Destroy waits for the frame's end: no Update may collect it again before then.
+            enabled = false;
         }
     }
 }
